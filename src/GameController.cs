@@ -327,6 +327,7 @@ public class GameController : MonoBehaviour {
 	public void EndGame(int gameWinnerNum){
 		int winnerPrintNumber = gameWinnerNum+1;
 		playerWinText.GetComponent<TextMeshProUGUI>().text = "Player " + winnerPrintNumber + " Wins!";
+		playerWinText.SetActive(true);
 		// Character values start at 1 while the win-screen images start at 0.
 		winText.DisplayCharacter (PlayerPrefs.GetInt ("playerCharacter" + gameWinnerNum) - 1);
 		gameOverText.SetActive (true);

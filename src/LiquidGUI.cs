@@ -67,6 +67,7 @@ public class LiquidGUI : MonoBehaviour
 
 	public void playScoreChange(int index, string text){
 		scoreChangeFields[index].text = text;
+		scoreChangeFields[index].gameObject.SetActive(true);
 		scoreChangeAnims[index].Play("ScoreChange");
 	}
 	

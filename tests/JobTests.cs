@@ -166,7 +166,8 @@ public class JobTests : GameTest
         StartMatch("CollectHats", 1, 1);
         PickUp(2, 12);
         PickUp(1, 1, 2, 3, 4, 5, 6);
-        Assert.Equal("6", Text("Player1Count"));
+        Assert.Equal(new[] { "6", "+1" }, new[] { Text("Player1Count"), Text("Player1CountChangeText") });
+        Assert.True(Shown("Player1CountChangeText"));
         Assert.Equal("1", Text("Player2Count"));
         Assert.False(Controller.closeToEnding);
 
@@ -242,6 +243,7 @@ public class JobTests : GameTest
         PickUp(1, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10);
 
         Assert.Equal("Player 1 Wins!", Text("PlayerWinText"));
+        Assert.True(Shown("PlayerWinText"));
         Assert.True(Shown("GameOverText"));
         Assert.True(Shown("WinCharacter2"));
         Assert.False(Shown("WinCharacter1") || Shown("WinCharacter3"));
