@@ -46,11 +46,8 @@ namespace UnityEngine
 
         public static void LoadScene(string sceneName)
         {
-            foreach (GameObject go in objects) go.live = false;
-            objects.Clear();
-            routines.Clear();
+            DropScene();
             activeScene = sceneName;
-            pendingScene = null;
             building = true;
             try
             {
@@ -135,7 +132,8 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            LoadSceneNone();
+            DropScene();
+            activeScene = null;
             builders.Clear();
             PlayerPrefs.values.Clear();
             Input.held.Clear();
@@ -149,12 +147,11 @@ namespace UnityEngine
             Random.source = new System.Random(1);
         }
 
-        static void LoadSceneNone()
+        static void DropScene()
         {
             foreach (GameObject go in objects) go.live = false;
             objects.Clear();
             routines.Clear();
-            activeScene = null;
             pendingScene = null;
         }
 
