@@ -61,8 +61,8 @@ public class Game_CollectHats : Game {
 			}
 		}
 		
-		// Leaves fever mode only if no player has 6 or more hats after this event.
-		if(gameController.closeToEnding == true && closeToEndCheck_NoOneHasManyHats == false)
+		// Leaves fever mode only if no player has 6 or more hats after a hat pickup or drop.
+		if((flag == GameEvents.HAT_PICKED_UP || flag == GameEvents.HAT_DROPPED) && gameController.closeToEnding == true && closeToEndCheck_NoOneHasManyHats == false)
 		{
 			gameController.CloseToEndGame(false);
 		}

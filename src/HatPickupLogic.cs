@@ -85,7 +85,7 @@ public class HatPickupLogic : MonoBehaviour
             Punching targetPunchScript = otherObject.GetComponent<Punching>();
             HatThrowLogic hatThrowComponent = otherObject.GetComponentInParent<HatThrowLogic>();
 
-            if (targetPunchScript != null)
+            if (targetPunchScript != null && myCurrentOwner != null)
             {
                 myCurrentOwner.tossMyHats(hatStackPositionLogic.myIndexInStack);
             }

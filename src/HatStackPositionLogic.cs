@@ -58,8 +58,7 @@ public class HatStackPositionLogic : MonoBehaviour
         }
 
         transform.position = new Vector2(xPos,yPos);
-        // Quaternion(0,0,0,0) is not the identity rotation. Unity treats it as a degenerate value.
-        transform.rotation = new Quaternion(0,0,0,0);
+        transform.rotation = Quaternion.identity;
 
         targetPlayer.hatStackHeight += hatHeight;
     }

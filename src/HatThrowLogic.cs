@@ -63,7 +63,7 @@ public class HatThrowLogic : MonoBehaviour
         // vForce is negated.
         if (hForce == 0 && vForce == 0)
         {
-            _rb.velocity = new Vector2((throwForce + playerSpeedNow) * dir, playerFallSpeedNow);
+            _rb.velocity = new Vector2((throwForce * dir) + playerSpeedNow, playerFallSpeedNow);
         } else
         {
             _rb.velocity = new Vector2((hForce * throwForce) + playerSpeedNow, (-vForce * throwForce) + playerFallSpeedNow);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class InitialGameSetup : MonoBehaviour {
 
@@ -33,7 +34,7 @@ public class InitialGameSetup : MonoBehaviour {
 
 		for (int i = 0; i < 4; i++)
 		{
-			col[i] = float.Parse(colorChannels[i]);
+			col[i] = float.Parse(colorChannels[i], CultureInfo.InvariantCulture);
 		}
 
 		return col;

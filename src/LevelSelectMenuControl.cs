@@ -75,7 +75,7 @@ public class LevelSelectMenuControl : MonoBehaviour {
                     menus[activeMenuIndex].IncrementMenuOption(-1);
                 }
             }
-            if (jump && !advancePressed[playerIndex]) { // Check if jump button has been pressed and last frame it hasn't been pressed
+            if (jump && !advancePressed[playerIndex] && promptText.text != PRESS_START_TO_PLAY_PROMPT) { // Check if jump button has been pressed and last frame it hasn't been pressed and menu isn't locked
                 if (activeMenuIndex == 0) {
                     levelSelection = menus[activeMenuIndex].optionNames[menus[activeMenuIndex].activeIndex];
                     promptText.text = SELECT_GAME_TYPE_PROMPT;

@@ -30,9 +30,9 @@ public class StartMenuControl : BasicMenu {
                 SceneManager.LoadScene(nextScene);
                 gameObject.SetActive(false);
             }
-            // Select only opens the credits. While they show, select does nothing and only B
-            // closes them.
-            if (select && !selectPressed && !creditsShowing) {
+            // Select only opens the credits. While they or the quit prompt show, select does
+            // nothing and only B closes them.
+            if (select && !selectPressed && !creditsShowing && !quitShowing) {
                 foreach (var credGameObject in ObjectsToRemoveWhenCreditsShow) {
                     credGameObject.SetActive(false);
                 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -78,6 +80,17 @@ public abstract class GameTest
 
     protected static GameObject Part(int playerNumber, string child) => Player(playerNumber).transform.Find(child).gameObject;
     protected static GameObject Hat(int number) => Named("Hat" + number);
+
+    /// <summary>The exceptions that the engine printed while the action ran.</summary>
+    protected static string Errors(Action action)
+    {
+        TextWriter console = Console.Error;
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        try { action(); }
+        finally { Console.SetError(console); }
+        return errors.ToString();
+    }
 
     protected static void PickUp(int playerNumber, params int[] hats)
     {

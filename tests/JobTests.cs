@@ -155,6 +155,7 @@ public class JobTests : GameTest
         EngineHost.TriggerEnter(Part(2, "PunchBox"), Hat(1));
         Assert.Empty(wearer.hats);
         Assert.Null(Hat(2).transform.parent);
+        Assert.Empty(Errors(() => EngineHost.TriggerEnter(Part(2, "PunchBox"), Hat(2))));
 
         Controller.beginNewGame();
         Assert.Equal(new Vector3(-11, 4, 0), Hat(1).transform.position);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -205,10 +206,15 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void PlayerColourReadsBackWhatTheStartMenuStored()
+    public void PlayerColourReadsBackWhatTheStartMenuStoredInAnyLocale()
     {
         Load("Menu_StartMenu");
         Assert.Equal(new Color(0, 0, 1), InitialGameSetup.getColor(1));
         Assert.Equal(new Color(1, 1, 0), InitialGameSetup.getColor(3));
+
+        CultureInfo machineCulture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(new Color(0, 0, 1), InitialGameSetup.getColor(1)); }
+        finally { CultureInfo.CurrentCulture = machineCulture; }
     }
 }
