@@ -27,7 +27,7 @@ public class Game_CollectHats : Game {
 	}
 	
 	public override void UpdateGameState(String flag, int playerIndex){
-		bool closeToEndCheck_NoOneHasManyHats = false;
+		bool someoneHasManyHats = false;
 		for(int i = 0; i < players.Count; ++i){
 			if(players[i]!=null){// do not update based on empty character fields.
 			
@@ -41,7 +41,7 @@ public class Game_CollectHats : Game {
 				
 					if(thisPlayer.hats.Count >= hatLimitNoLongerCloseToEnd)
 					{
-						closeToEndCheck_NoOneHasManyHats = true;
+						someoneHasManyHats = true;
 					}
 				
 					if(thisPlayer.hats.Count >= hatLimitCloseToEnd)
@@ -62,7 +62,7 @@ public class Game_CollectHats : Game {
 		}
 		
 		// Leaves fever mode only if no player has 6 or more hats after a hat pickup or drop.
-		if((flag == GameEvents.HAT_PICKED_UP || flag == GameEvents.HAT_DROPPED) && gameController.closeToEnding == true && closeToEndCheck_NoOneHasManyHats == false)
+		if((flag == GameEvents.HAT_PICKED_UP || flag == GameEvents.HAT_DROPPED) && gameController.closeToEnding == true && someoneHasManyHats == false)
 		{
 			gameController.CloseToEndGame(false);
 		}
