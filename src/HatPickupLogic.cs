@@ -22,7 +22,7 @@ public class HatPickupLogic : MonoBehaviour
     float startingXPos;
     float startingYPos;
 
-    int collisionReenableTicsReset = 1;
+    int collisionReenableSeconds = 1;
 
     void Start()
     {
@@ -135,9 +135,9 @@ public class HatPickupLogic : MonoBehaviour
         gameObject.GetComponent<Collider2D>().isTrigger = false;
         // GetComponentInChildren also checks this object itself first, so this finds this hat's
         // own HatPickupLogic, not one stacked above it.
-        HatPickupLogic childMostHat = gameObject.GetComponentInChildren<HatPickupLogic>();
-        childMostHat.hatStackPositionLogic.myIndexInStack = -1;
-        childMostHat.myCurrentOwner = null;
+        HatPickupLogic thisHat = gameObject.GetComponentInChildren<HatPickupLogic>();
+        thisHat.hatStackPositionLogic.myIndexInStack = -1;
+        thisHat.myCurrentOwner = null;
 
         rb.isKinematic = false;
         rb.gravityScale = 1;
@@ -145,12 +145,11 @@ public class HatPickupLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// The hat stays unpickable for collisionReenableTicsReset seconds. The name says tics, but the
-    /// value is used as seconds here.
+    /// The hat stays unpickable for collisionReenableSeconds seconds.
     /// </summary>
     public IEnumerator WaitForPickup()
     {
-        yield return new WaitForSeconds(collisionReenableTicsReset);
+        yield return new WaitForSeconds(collisionReenableSeconds);
         gameObject.layer = HATS_LAYER;
         _pickedUp = false;
     }
