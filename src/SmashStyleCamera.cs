@@ -40,7 +40,7 @@ public class SmashStyleCamera : MonoBehaviour {
 	/// Tangent of half the vertical field of view; the view height at distance d is 2 * d * this
 	/// value.
 	/// </summary>
-	private float cameraProperty { get { return Mathf.Tan (camera.fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+	private float tanOfHalfFieldOfView { get { return Mathf.Tan (camera.fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 	
 	public float getFrustumWidth(float distanceFromCamera){
 				return getFrustumHeight (distanceFromCamera) * camera.aspect;
@@ -52,13 +52,13 @@ public class SmashStyleCamera : MonoBehaviour {
 	
 	public float getFrustumHeight (float distanceFromCamera)
 	{
-				return 2.0f * distanceFromCamera * cameraProperty;
+				return 2.0f * distanceFromCamera * tanOfHalfFieldOfView;
 	}
 	
 	private void setFrustumHeight(float targetHeight)
 	{
 		// The camera looks toward +z from a negative z, so a wider view means a more negative z.
-		transform.position = new Vector3 (transform.position.x, transform.position.y, -(targetHeight / 2) / cameraProperty);
+		transform.position = new Vector3 (transform.position.x, transform.position.y, -(targetHeight / 2) / tanOfHalfFieldOfView);
 	}
 	
 	private float cameraZAtTargetWidth(float targetWidth){
@@ -68,7 +68,7 @@ public class SmashStyleCamera : MonoBehaviour {
 	}
 	
 	private float cameraZAtTargetHeight(float targetHeight){
-		return - (targetHeight / 2) / cameraProperty;
+		return - (targetHeight / 2) / tanOfHalfFieldOfView;
 	}
 	
 	private float UIHeight
@@ -80,20 +80,17 @@ public class SmashStyleCamera : MonoBehaviour {
 		get {
 			// Only filled when there are two or more players; with one or none the sentinels
 			// remain, giving a huge area and a zero centre.
-			float leftBound = 999999, rightBound = -999999, highBound = 999999, lowBound = -999999;
+			float leftBound = 999999, rightBound = -999999, lowBound = 999999, highBound = -999999;
 			if(playerTransforms.Count>1){
 				for(int player = 0; player<playerTransforms.Count; player++){
 					Vector3 tempPosition = playerTransforms[player].position;
 					leftBound = Mathf.Min(leftBound,tempPosition.x);
 					rightBound = Mathf.Max(rightBound,tempPosition.x);
-					// highBound holds the minimum y and lowBound the maximum y, so the names are
-					// swapped relative to their values, but the area and centre still come out
-					// right.
-					highBound = Mathf.Min(highBound,tempPosition.y);
-					lowBound = Mathf.Max(lowBound,tempPosition.y);
+					lowBound = Mathf.Min(lowBound,tempPosition.y);
+					highBound = Mathf.Max(highBound,tempPosition.y);
 				}
 			}
-			return new Vector4 (leftBound, rightBound, highBound, lowBound);
+			return new Vector4 (leftBound, rightBound, lowBound, highBound);
 		} 
 	}
 
@@ -112,14 +109,14 @@ public class SmashStyleCamera : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves 1/fraction of the way toward the target each call; with 40, a gap of 8 units closes by
-	/// 0.2 per frame.
+	/// Moves 1/dragDivisor of the way toward the target each call; with 40, a gap of 8 units closes
+	/// by 0.2 per frame.
 	/// </summary>
-	Vector3 fractionOfDistance (Vector3 startLocation, Vector3 endLocation, float fractionOfDistance) {
-		// fractionOfDistance is intended to represent dragDivisor here, but i can't seem to get smoothDamp to work right
-		float xDist = (endLocation.x-startLocation.x)/fractionOfDistance;
-		float yDist = (endLocation.y-startLocation.y)/fractionOfDistance;
-		float zDist = (endLocation.z-startLocation.z)/fractionOfDistance;
+	Vector3 fractionOfDistance (Vector3 startLocation, Vector3 endLocation, float dragDivisor) {
+		// i can't seem to get smoothDamp to work right, so the distance is divided by dragDivisor instead
+		float xDist = (endLocation.x-startLocation.x)/dragDivisor;
+		float yDist = (endLocation.y-startLocation.y)/dragDivisor;
+		float zDist = (endLocation.z-startLocation.z)/dragDivisor;
 		return new Vector3(startLocation.x+xDist, startLocation.y+yDist, startLocation.z+zDist);
 	}
 
