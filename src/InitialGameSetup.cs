@@ -23,12 +23,11 @@ public class InitialGameSetup : MonoBehaviour {
 	/// </summary>
 	public static Color getColor(int playerIndex)
 	{
-		string returnColor = PlayerPrefs.GetString("playerColor" + playerIndex);
-		returnColor = returnColor.Replace("RGBA(", string.Empty);
-		returnColor = returnColor.Replace(")", string.Empty);
+		string colorAsString = PlayerPrefs.GetString("playerColor" + playerIndex);
+		colorAsString = colorAsString.Replace("RGBA(", string.Empty);
+		colorAsString = colorAsString.Replace(")", string.Empty);
 
-		// ","[0] is just the comma character, used for the char overload of Split.
-		string[] colorChannels = returnColor.Split(","[0]);
+		string[] colorChannels = colorAsString.Split(',');
 
 		Color col = Color.black;
 
