@@ -31,7 +31,7 @@ public class GameSelectMenu : MonoBehaviour
         SetActiveOption(activeIndex);
     }
 
-    void SetActiveOption(int targetCharacterIndex)
+    void SetActiveOption(int targetOptionIndex)
     {
         for (int i = 0; i < optionImages.Count; i++)
         {
