@@ -19,9 +19,9 @@ public class HitAnims : MonoBehaviour {
 		}
 	}
 
-	public void playHitAnim(int indexOfAttackingPlayer, Vector3 targetPostion){
+	public void playHitAnim(int indexOfAttackingPlayer, Vector3 targetPosition){
 		HitAnimLogic hitAnim = anims[nextHitAnimIndex];
-		hitAnim.gameObject.transform.position = targetPostion;
+		hitAnim.gameObject.transform.position = targetPosition;
 		hitAnim.PlayHitAnim (indexOfAttackingPlayer);
 		nextHitAnimIndex++;
 		// Wraps by comparing with poolSize, so poolSize must not change after Start has filled the
