@@ -16,8 +16,8 @@ public class StartMenuControl : BasicMenu {
         base.Start();
         // The scene must contain an object named "JukeboxInitialized" with a JukeboxLogic, or this
         // throws a NullReferenceException.
-        JukeboxLogic mx = GameObject.Find("JukeboxInitialized").GetComponent<JukeboxLogic>();
-        mx.BeginMenuMusic();
+        JukeboxLogic jukebox = GameObject.Find("JukeboxInitialized").GetComponent<JukeboxLogic>();
+        jukebox.BeginMenuMusic();
     }
 
     private void Update() {
