@@ -23,7 +23,6 @@ public class CharacterSelectIdleViewer : MonoBehaviour
     {
         pressToJoin.SetActive(!turnOn);
         characterContainer.SetActive(turnOn);
-        characterContainer.SetActive(turnOn);
 
         if(turnOn)
         {
